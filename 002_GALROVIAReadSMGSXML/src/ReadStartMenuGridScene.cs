@@ -57,7 +57,7 @@ namespace GALROVIA.ReadSMGSXML {
         /// width and height and are swapped in by Save.
         /// </summary>
         string cprTemplate =
-@"<Form Width=""_w"" Height=""_h""><StartMenu_GridScene ID=""Scene""><GridView ID=""Start Menu Items List"" Top=""{0}"" Left=""{1}"" Width=""{2}"" Height=""{3}"" Columns=""{4}"" Scrollable=""{5}"" HexagonGrid=""{6}"" HorizontalWrapAround=""{7}""><Image ID=""Selection"" Left=""{8}"" Top=""{9}"" Width=""{10}"" Height=""{11}"" Opacity=""{12}"" Source=""{13}"" /><Layer ID=""GridItem""  Width=""{14}"" Height=""{15}"" OnAction =""{16}""><Layer ID=""Normal""><Image ID=""Image"" Left=""{17}""  Top=""{18}"" Width=""{19}"" Height=""{20}"" ScaleStyle=""{21}"" /><Text  ID=""Text""  Left=""{22}"" Top=""{23}"" Width=""{24}"" Height=""{25}"" FontFamily=""{26}"" FontSize=""{27}"" HorizontalAlignment=""{28}"" VerticalAlignment=""{29}"" Wrap=""{30}"" Trimming=""{31}"" ForeColor=""{32}"" BackColor=""{33}"" /></Layer></Layer><Layer ID=""NoItems""><Text ID=""Text"" Width=""{34}"" Height=""{35}"" FontFamily=""{36}"" FontSize=""{37}"" ForeColor=""{38}"" Wrap=""{39}"" HorizontalAlignment=""{40}"" Trimming=""{41}"" InnerTextType=""{42}"">{43}</Text></Layer></GridView></StartMenu_GridScene></Form>";
+@"<Form Width=""_w"" Height=""_h""><StartMenu_GridScene ID=""Scene""><GridView ID=""Start Menu Items List"" Top=""{1}"" Left=""{0}"" Width=""{2}"" Height=""{3}"" Columns=""{4}"" Scrollable=""{5}"" HexagonGrid=""{6}"" HorizontalWrapAround=""{7}""><Image ID=""Selection"" Left=""{8}"" Top=""{9}"" Width=""{10}"" Height=""{11}"" Opacity=""{12}"" Source=""{13}"" /><Layer ID=""GridItem""  Width=""{14}"" Height=""{15}"" OnAction =""{16}""><Layer ID=""Normal""><Image ID=""Image"" Left=""{17}""  Top=""{18}"" Width=""{19}"" Height=""{20}"" ScaleStyle=""{21}"" /><Text  ID=""Text""  Left=""{22}"" Top=""{23}"" Width=""{24}"" Height=""{25}"" FontFamily=""{26}"" FontSize=""{27}"" HorizontalAlignment=""{28}"" VerticalAlignment=""{29}"" Wrap=""{30}"" Trimming=""{31}"" ForeColor=""{32}"" BackColor=""{33}"" /></Layer></Layer><Layer ID=""NoItems""><Text ID=""Text"" Width=""{34}"" Height=""{35}"" FontFamily=""{36}"" FontSize=""{37}"" ForeColor=""{38}"" Wrap=""{39}"" HorizontalAlignment=""{40}"" Trimming=""{41}"" InnerTextType=""{42}"">{43}</Text></Layer></GridView></StartMenu_GridScene></Form>";
 
         string dotCPR = String.Empty;
 
@@ -75,9 +75,11 @@ namespace GALROVIA.ReadSMGSXML {
             xmldoc.XmlResolver = null;
             xmldoc.Load(StartMenuGridScenCPRFile);
             
-            // Snapshot the four sections at load time so that Save has values even if no setter is
-            // ever called. Assigning a property later replaces the snapshot, but reading it still
-            // returns the file's values.
+            // Snapshot the form size and the four sections at load time so that Save has values
+            // even if no setter is ever called. Assigning a property later replaces the snapshot,
+            // but reading a section still returns the file's values.
+            XmlNode form = xmldoc.SelectSingleNode("//Form");
+            _form = new Size(int.Parse(form.Attributes["Width"].Value), int.Parse(form.Attributes["Height"].Value));
             _itemlist = this.StartMenuItemList;
             _selection = this.Selection;
             _griditem = this.GridItem;
@@ -373,8 +375,7 @@ namespace GALROVIA.ReadSMGSXML {
                         );
 
             // The form size has no numbered placeholder, so it is filled in after String.Format.
-            // It comes from FormSize, which is never read from the file, so it is 0 by 0 unless it
-            // was set first.
+            // It comes from FormSize, which holds the file's Form size unless it was set since.
             formString = formString.Replace("_w", _form.Width.ToString()).Replace("_h", _form.Height.ToString());
 
             Debug.WriteLine("writing...");

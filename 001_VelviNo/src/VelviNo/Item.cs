@@ -18,6 +18,8 @@ namespace VelviNo
         public Item()
         {
             InitializeComponent();
+            InitializeControls();
+            InitializeControlEvents();
         }
 
         private void InitializeControls()

@@ -22,7 +22,7 @@ namespace VelviNo
 		static void isInstalled()
 		{
 			string f = "install.dat";
-			string p = Assembly.GetExecutingAssembly().GetName().CodeBase;
+			string p = new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath;
 			p = Path.GetDirectoryName(p);
 			startuppath = p;
 			string final = Path.Combine(p, f);
@@ -33,6 +33,8 @@ namespace VelviNo
 					" use GALROVIA Armids. Armids will now backup your " +
 					"Portrait and Lanscape Start Menu Form"
 				);
+				CopyToCache(portraitpath);
+				CopyToCache(landscapepath);
 				using (var writer = new StreamWriter(final))
 				{
 					writer.Write("noypi");
@@ -69,5 +71,7 @@ namespace VelviNo
 		}
 
 		public static string startuppath = "";
+		public static string portraitpath = "\\Windows\\StartMenu_Portrait_192DPI.cpr";
+		public static string landscapepath = "\\Windows\\StartMenu_Landscape_192DPI.cpr";
 	}
 }

@@ -129,10 +129,14 @@ namespace GALROVIA.Registry
         {
             bool result = false;
             // Takes the text before the first backslash as the root name; with no backslash
-            // IndexOf returns -1 and Substring throws. Only the root is checked, so any
-            // "HKEY_LOCAL_MACHINE\..." path yields true whether or not the subkey exists.
+            // IndexOf returns -1 and Substring throws. The rest is opened read-only below that
+            // root, so the answer is whether the subkey itself exists.
             string root = key.Substring(0, key.IndexOf(@"\", 0));
             RegistryKey r = GetRoot(root);
+            if (r != null)
+            {
+                r = r.OpenSubKey(key.Substring(root.Length + 1));
+            }
             if (r == null)
             {
                 result = false;
