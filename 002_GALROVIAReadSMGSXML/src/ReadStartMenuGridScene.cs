@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Security;
 using System.Text;
 using System.Xml;
 using System.Xml.Schema;
@@ -326,57 +327,60 @@ namespace GALROVIA.ReadSMGSXML {
             string sTemplate = cprTemplate;
             // The argument order must match placeholders {0} to {43} exactly, because moving one
             // shifts every later attribute. NoItems VerticalAlignment and BackColor have no slot,
-            // so they are never written. The NoItems text is written with no Left or Top.
+            // so they are never written. The NoItems text is written with no Left or Top. Text
+            // values are XML-escaped, so &, <, > and quotes in them read back unchanged.
             string formString = String.Format(sTemplate,
                         _itemlist.RECT.Left.ToString(),
                         _itemlist.RECT.Top.ToString(),
                         _itemlist.RECT.Width.ToString(),
                         _itemlist.RECT.Height.ToString(),
-                        _itemlist.Columns,
-                        _itemlist.Scrollable,
-                        _itemlist.HexagonGrid,
-                        _itemlist.HorizontalWrapAround,
+                        SecurityElement.Escape(_itemlist.Columns),
+                        SecurityElement.Escape(_itemlist.Scrollable),
+                        SecurityElement.Escape(_itemlist.HexagonGrid),
+                        SecurityElement.Escape(_itemlist.HorizontalWrapAround),
                         _selection.RECT.Left.ToString(),
                         _selection.RECT.Top.ToString(),
                         _selection.RECT.Width.ToString(),
                         _selection.RECT.Height.ToString(),
-                        _selection.Opacity,
-                        _selection.Source,
+                        SecurityElement.Escape(_selection.Opacity),
+                        SecurityElement.Escape(_selection.Source),
                         _griditem.SIZE.Width.ToString(),
                         _griditem.SIZE.Height.ToString(),
-                        _griditem.OnAction,
+                        SecurityElement.Escape(_griditem.OnAction),
                         _griditem.Image.RECT.Left.ToString(),
                         _griditem.Image.RECT.Top.ToString(),
                         _griditem.Image.RECT.Width.ToString(),
                         _griditem.Image.RECT.Height.ToString(),
-                        _griditem.Image.ScaleStyle,
+                        SecurityElement.Escape(_griditem.Image.ScaleStyle),
                         _griditem.Text.RECT.Left.ToString(),
                         _griditem.Text.RECT.Top.ToString(),
                         _griditem.Text.RECT.Width.ToString(),
                         _griditem.Text.RECT.Height.ToString(),
-                        _griditem.Text.FontFamily,
-                        _griditem.Text.FontSize,
-                        _griditem.Text.HorizontalAlignment,
-                        _griditem.Text.VerticalAlignment,
-                        _griditem.Text.Wrap,
-                        _griditem.Text.Trimming,
-                        _griditem.Text.ForeColor,
-                        _griditem.Text.BackColor,
+                        SecurityElement.Escape(_griditem.Text.FontFamily),
+                        SecurityElement.Escape(_griditem.Text.FontSize),
+                        SecurityElement.Escape(_griditem.Text.HorizontalAlignment),
+                        SecurityElement.Escape(_griditem.Text.VerticalAlignment),
+                        SecurityElement.Escape(_griditem.Text.Wrap),
+                        SecurityElement.Escape(_griditem.Text.Trimming),
+                        SecurityElement.Escape(_griditem.Text.ForeColor),
+                        SecurityElement.Escape(_griditem.Text.BackColor),
                         _notextlayer.RECT.Width.ToString(),
                         _notextlayer.RECT.Height.ToString(),
-                        _notextlayer.FontFamily,
-                        _notextlayer.FontSize,
-                        _notextlayer.ForeColor,
-                        _notextlayer.Wrap,
-                        _notextlayer.HorizontalAlignment,
-                        _notextlayer.Trimming,
-                        _notextlayer.InnerTextType,
-                        _notextlayer.Value
+                        SecurityElement.Escape(_notextlayer.FontFamily),
+                        SecurityElement.Escape(_notextlayer.FontSize),
+                        SecurityElement.Escape(_notextlayer.ForeColor),
+                        SecurityElement.Escape(_notextlayer.Wrap),
+                        SecurityElement.Escape(_notextlayer.HorizontalAlignment),
+                        SecurityElement.Escape(_notextlayer.Trimming),
+                        SecurityElement.Escape(_notextlayer.InnerTextType),
+                        SecurityElement.Escape(_notextlayer.Value)
                         );
 
             // The form size has no numbered placeholder, so it is filled in after String.Format.
             // It comes from FormSize, which holds the file's Form size unless it was set since.
-            formString = formString.Replace("_w", _form.Width.ToString()).Replace("_h", _form.Height.ToString());
+            // The attribute name and quotes are matched too, and escaped values hold no quotes,
+            // so only the Form's own Width and Height are replaced.
+            formString = formString.Replace("Width=\"_w\"", "Width=\"" + _form.Width.ToString() + "\"").Replace("Height=\"_h\"", "Height=\"" + _form.Height.ToString() + "\"");
 
             Debug.WriteLine("writing...");
 

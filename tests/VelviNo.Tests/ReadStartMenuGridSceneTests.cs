@@ -56,7 +56,7 @@ namespace VelviNo.Tests
             var scene = new ReadStartMenuGridScene(path);
             var selection = scene.Selection;
             selection.RECT = new Rectangle(1, 2, 3, 4);
-            selection.Source = "\\New.png";
+            selection.Source = "\\Tom & \"Jerry\" <1>.png";
             scene.Selection = selection;
             scene.Save();
             Assert.Equal(selection, new ReadStartMenuGridScene(path).Selection);

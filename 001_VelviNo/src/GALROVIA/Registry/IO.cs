@@ -110,13 +110,15 @@ namespace GALROVIA.Registry
         public static bool IsKeyExists(RegistryRoots KeyRoot, string subkey)
         {
             bool result = false;
-            // The key opened here is not closed; only its null state is used.
-            if (OpenKey(KeyRoot, subkey) == null)
+            // Only the opened key's null state is used, so it is closed again.
+            RegistryKey r = OpenKey(KeyRoot, subkey);
+            if (r == null)
             {
                 result = false;
             }
             else
             {
+                r.Close();
                 result = true;
             }
             return result;
@@ -143,6 +145,7 @@ namespace GALROVIA.Registry
             }
             else
             {
+                r.Close();
                 result = true;
             }
             return result;
@@ -222,10 +225,13 @@ namespace GALROVIA.Registry
             RegistryKey regKey = GetRoot(KeyRoot);
             // Must already exist; CreateKey only adds one level below it, and new_key may itself
             // contain backslashes.
-            regKey = regKey.OpenSubKey(sub_key, true);
+            RegistryKey parent = regKey.OpenSubKey(sub_key, true);
 
-            if (regKey != null)
-                regKey = regKey.CreateSubKey(new_key);
+            if (parent != null)
+            {
+                regKey = parent.CreateSubKey(new_key);
+                parent.Close();
+            }
             else
                 throw new Exception("Key \"" + sub_key + "\" does not exists");
 
@@ -256,6 +262,10 @@ namespace GALROVIA.Registry
                 catch (Exception ex)
                 {
                     throw new Exception(ex.Message, ex);
+                }
+                finally
+                {
+                    regKey.Close();
                 }
             }
             else
@@ -290,6 +300,7 @@ namespace GALROVIA.Registry
                     // "Software\Foo", the form OpenKey and CreateKey accept as a subkey.
                     subKeys.Add(System.IO.Path.Combine(key , skey));
                 };
+                regKey.Close();
             
             }
             catch (ArgumentNullException)
