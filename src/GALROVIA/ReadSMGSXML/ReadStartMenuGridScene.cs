@@ -324,12 +324,11 @@ namespace GALROVIA.ReadSMGSXML {
         /// wrote.
         /// </summary>
         public string Save() {
-            string sTemplate = cprTemplate;
             // The argument order must match placeholders {0} to {43} exactly, because moving one
             // shifts every later attribute. NoItems VerticalAlignment and BackColor have no slot,
             // so they are never written. The NoItems text is written with no Left or Top. Text
             // values are XML-escaped, so &, <, > and quotes in them read back unchanged.
-            string formString = String.Format(sTemplate,
+            string formString = String.Format(cprTemplate,
                         _itemlist.RECT.Left.ToString(),
                         _itemlist.RECT.Top.ToString(),
                         _itemlist.RECT.Width.ToString(),

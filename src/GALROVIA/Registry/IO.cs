@@ -241,7 +241,7 @@ namespace GALROVIA.Registry
 
         #region Deletion
         /// <summary>
-        /// Einen Wert delete
+        /// Einen Wert löschen
         /// </summary>
         /// <param name="KeyRoot">Registry-Root</param>
         /// <param name="sub_key">Subkey</param>
